@@ -505,6 +505,7 @@ public class GameController : MonoBehaviour
                 else if (PlayerPrefs.GetInt("NoAds") == 1)
                 {
                     UsedContinue = true;
+                    GameOver = false;
                 }
                 else
                 {
