@@ -120,6 +120,7 @@ public static class Program
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
         {
+            // An empty line only runs the frame.
         }
         else if (words[0] == "wait")
         {
