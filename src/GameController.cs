@@ -505,16 +505,16 @@ public class GameController : MonoBehaviour
                 else if (PlayerPrefs.GetInt("NoAds") == 1)
                 {
                     UsedContinue = true;
-                    GameOver = false;
                 }
                 else
                 {
                     Debug.LogError("SSS - PopupButtonPress(4): PlayerPrefs.GetInt(NoAds)=" + PlayerPrefs.GetInt("NoAds") + " Not assigned properly.");
                 }
                 // A continue is granted whether or not an ad is played; UsedContinue adds 60
-                // seconds to the game timer.
+                // seconds to the game timer, and clearing GameOver lets cells be picked again.
                 UsedContinue = true;
                 GameInProgress = true;
+                GameOver = false;
             }
             else if (popupbuttonpress == 2)
             {

@@ -1,5 +1,5 @@
-// Stand-in for the ad manager: no ad is shown; each ad plays to its end at once and grants its
-// reward.
+// Stand-in for the ad manager: no ad is shown; each ad plays to its end at once, and a help ad
+// grants its reward.
 using System;
 
 public class AdManager
@@ -9,13 +9,11 @@ public class AdManager
     public void ShowRewardedAd()
     {
         Console.WriteLine("Ads: rewarded ad finished; the game continues");
-        GameController.GameOver = false;
     }
 
     public void ShowVideoAd()
     {
         Console.WriteLine("Ads: video ad finished; the game continues");
-        GameController.GameOver = false;
     }
 
     public void ShowRewardedAdHelp()
