@@ -921,10 +921,10 @@ public class GameController : MonoBehaviour
     /// </summary>
     private void SetPictureCollectionImages(int start, int last)
     {
-        int paintojoitto = 0;
+        int pageslot = 0;
         for (int i = start; i <= last; i++)
         {
-            PictureCollectionPageImages[paintojoitto].sprite = Images[i];
+            PictureCollectionPageImages[pageslot].sprite = Images[i];
             string achievementtofind = string.Empty;
             if (i < 10)
             {
@@ -936,13 +936,13 @@ public class GameController : MonoBehaviour
             }
             if (PlayerPrefs.GetInt(achievementtofind) == 1)
             {
-                PictureCollectionLocks[paintojoitto].SetActive(false);
+                PictureCollectionLocks[pageslot].SetActive(false);
             }
             else
             {
-                PictureCollectionLocks[paintojoitto].SetActive(true);
+                PictureCollectionLocks[pageslot].SetActive(true);
             }
-            paintojoitto++;
+            pageslot++;
         }
         if (PictureCollectionPage == 1)
         {
