@@ -1329,46 +1329,46 @@ public class GameController : MonoBehaviour
     {
         if (number == "1")
         {
-            MarkUsedNumbers2(1);
+            MarkUsedNumbers(1);
         }
         else if (number == "2")
         {
-            MarkUsedNumbers2(2);
+            MarkUsedNumbers(2);
         }
         else if (number == "3")
         {
-            MarkUsedNumbers2(3);
+            MarkUsedNumbers(3);
         }
         else if (number == "4")
         {
-            MarkUsedNumbers2(4);
+            MarkUsedNumbers(4);
         }
         else if (number == "5")
         {
-            MarkUsedNumbers2(5);
+            MarkUsedNumbers(5);
         }
         else if (number == "6")
         {
-            MarkUsedNumbers2(6);
+            MarkUsedNumbers(6);
         }
         else if (number == "7")
         {
-            MarkUsedNumbers2(7);
+            MarkUsedNumbers(7);
         }
         else if (number == "8")
         {
-            MarkUsedNumbers2(8);
+            MarkUsedNumbers(8);
         }
         else if (number == "9")
         {
-            MarkUsedNumbers2(9);
+            MarkUsedNumbers(9);
         }
     }
     /// <summary>
     /// Numbers is indexed 1 to 9 by digit; slot 0 is never used. Once a digit has been placed 9
     /// times its bottom button gets its X.
     /// </summary>
-    private void MarkUsedNumbers2(int number)
+    private void MarkUsedNumbers(int number)
     {
         Numbers[number]++;
 
@@ -1679,7 +1679,7 @@ public class GameController : MonoBehaviour
             fields[TempNumberR][TempNumberC].text = buttonnumber.ToString();
             // Counts the placed digit toward the nine-per-digit total that crosses out its bottom
             // button.
-            MarkUsedNumbers2(buttonnumber);
+            MarkUsedNumbers(buttonnumber);
             Image tempImage = FieldsBackground[TempNumberR][TempNumberC].GetComponent<Image>();
             Color tempColor = tempImage.color;
             tempColor.a = 0.2f;
