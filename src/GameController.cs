@@ -57,7 +57,7 @@ public class GameController : MonoBehaviour
             {
                 // Every cell starts with its highlight overlays hidden so the first digit press
                 // starts from a clean board.
-                fields[i][j].gameObject.transform.Find("Highlight").gameObject.SetActive(false);
+                fields[i][j].transform.Find("Highlight").gameObject.SetActive(false);
                 FieldsHighlight[i][j].SetActive(false);
             }
         }
@@ -1423,7 +1423,7 @@ public class GameController : MonoBehaviour
                         fields[i][j].textComponent.color = color;
                         if (press)
                         {
-                            fields[i][j].gameObject.transform.Find("Highlight").gameObject.SetActive(true);
+                            fields[i][j].transform.Find("Highlight").gameObject.SetActive(true);
                             for (int k = 0; k < 9; k++)
                             {
                                 FieldsHighlight[i][k].SetActive(true);
@@ -1538,7 +1538,7 @@ public class GameController : MonoBehaviour
                 for (int j = 0; j < 9; j++)
                 {
                     fields[i][j].textComponent.color = color;
-                    fields[i][j].gameObject.transform.Find("Highlight").gameObject.SetActive(false);
+                    fields[i][j].transform.Find("Highlight").gameObject.SetActive(false);
                     FieldsHighlight[i][j].SetActive(false);
                 }
             }
@@ -1560,7 +1560,7 @@ public class GameController : MonoBehaviour
                     fields[i][j].text = sudokuBoard.Board[i, j].ToString();
                     fields[i][j].interactable = false;
                     fields[i][j].textComponent.color = NormalColor;
-                    Image tempImage = fields[i][j].transform.gameObject.transform.parent.GetComponent<Image>();
+                    Image tempImage = fields[i][j].transform.parent.GetComponent<Image>();
                     Color tempColor = tempImage.color;
                     tempColor.a = 0.2f;
                     tempImage.color = tempColor;
@@ -1570,7 +1570,7 @@ public class GameController : MonoBehaviour
                     fields[i][j].text = sudokuBoard.Board[i, j].ToString();
                     fields[i][j].interactable = false;
                     fields[i][j].textComponent.color = NormalColor;
-                    Image tempImage = fields[i][j].transform.gameObject.transform.parent.GetComponent<Image>();
+                    Image tempImage = fields[i][j].transform.parent.GetComponent<Image>();
                     Color tempColor = tempImage.color;
                     tempColor.a = 0.2f;
                     tempImage.color = tempColor;
